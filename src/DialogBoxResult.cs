@@ -1,0 +1,10 @@
+namespace ATV71Protection
+{
+    public enum DialogBoxResult
+    {
+        CancelOrNo,
+        YesOrOK,
+        Continue,
+        Help
+    }
+}

@@ -1,0 +1,12 @@
+namespace ATV71Protection
+{
+    public enum ModalResult
+    {
+        mrCancel,
+        mrOk,
+        mrHelp,
+		mrNone,
+		mrError,
+		mrCancelConfirm
+    }
+}

@@ -1,0 +1,34 @@
+using System.Windows.Forms;
+using ATV71Dtm.Services.Common;
+
+namespace ATV71Protection
+{
+    /// <summary>
+    /// Class that contains common function for ProtectionDlg and ProtectionDeletePassword
+    /// </summary>
+    public class ProtectionTools
+    {
+        /// <summary>
+        /// Keep numeric keys and backspace only keydown event validation
+        /// </summary>
+        /// <param name="eventArguments">keydown event arguments</param>
+        public static bool _KeyDownIsValid(KeyEventArgs eventArguments)
+        {
+            bool keyDownIsValid = ((eventArguments.KeyCode >= Keys.D0 && eventArguments.KeyCode <= Keys.D9)
+                            || (eventArguments.KeyCode >= Keys.NumPad0 && eventArguments.KeyCode <= Keys.NumPad9)
+                            || (eventArguments.KeyCode == Keys.Back));
+            return keyDownIsValid;
+        }
+
+        /// <summary>
+        /// Keep numeric keys and backspace only keypress event validation
+        /// </summary>
+        /// <param name="eventArguments">keypress event arguments</param>
+        public static bool _KeyPressIsValid(KeyPressEventArgs eventArguments)
+        {
+            bool keyPressIsValid = ((eventArguments.KeyChar >= (char)Keys.D0 && eventArguments.KeyChar <= (char)Keys.D9)
+                                            || eventArguments.KeyChar == (char)Keys.Back);
+            return keyPressIsValid;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ATV71Protection
+{
+    public enum UploadRightsValues : ushort
+    {
+        Free,
+        NeedPassword
+    }
+}
