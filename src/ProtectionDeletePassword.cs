@@ -5,7 +5,6 @@ using DD.FM;
 using DD.FM.Architecture;
 using DD.SysDev.Architecture;
 using DD.SysDev.Device;
-using ParametersManager.Valorizations;
 using ATV71CommonMessageBox;
 using ArchitectureLayer.Architecture;
 using ATV71Protection.Properties;

@@ -10,7 +10,6 @@ using DD.SysDev.Device;
 using ATV71Dtm.Drive.DeviceServices.Common.Tools;
 using ArchitectureLayer.Application;
 using ArchitectureLayer.Architecture;
-using ATV71Dtm.Services.Common.ToolboxHelper;
 
 namespace ATV71Protection 
 { 

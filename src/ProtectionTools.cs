@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using ATV71Dtm.Services.Common;
 
 namespace ATV71Protection
 {

@@ -1,0 +1,6 @@
+namespace ATV71Protection
+{
+    public class ATV71ProtectionCreationOption
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ATV71CommonMessageBox
+{
+    public enum MsgStyle
+    {
+        Modal
+    }
+}
