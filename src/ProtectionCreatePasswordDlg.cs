@@ -58,7 +58,7 @@ namespace ATV71Protection
         }
 
         /// <summary>
-        /// Constant for the identifier of ProtectionCreatePasswordcDlg
+        /// Constant for the identifier of ProtectionCreatePasswordDlg
         /// </summary>
         public const string cProtectionCreatePasswordDlg = "ProtectionCreatePasswordId";
 
@@ -124,7 +124,7 @@ namespace ATV71Protection
 
             Dock = DockStyle.Fill;
 
-            CommandBar.buttonHelp.Click += buttongHelp_Click;
+            CommandBar.buttonHelp.Click += buttonHelp_Click;
 
             // Replaces the fixed Title set in InitializeComponent with the localized resource
             // text.
@@ -375,7 +375,7 @@ namespace ATV71Protection
         /// </summary>  
         /// <param name="sender">The help button object</param>  
         /// <param name="e">Event information</param>  
-        private void buttongHelp_Click(object sender, EventArgs e)
+        private void buttonHelp_Click(object sender, EventArgs e)
         {
             // The help topic is the text of this control's Tag.
             ShowHelp(Tag.ToString());

@@ -430,7 +430,7 @@ namespace ATV71Protection
                 // The goal here is to have 3 radio button that behaves like checkboxes
                 // a flag called mustBeChecked defines if the current radiobutton has already 2 radiobuttons checked
 
-                // the CheckedChanged event (CheckedEventDelegate) will change the state of mustBeChecked if 
+                // the CheckedChanged event (CheckedChangedEventDelegate) will change the state of mustBeChecked if 
                 // the performed click was a propagated checked event - not explicitly from the user's click
 
                 // this function will define the radiobutton state given the following cases :
