@@ -92,9 +92,9 @@ namespace ATV71Protection
                     object[] result = functionsManagerBrick.DisplayComplexDialogBox(_SetTransferRightsPanelId, new object[]{transferRights, hasPassword });
                     if (result != null &&
                         result.Length > 0 &&
-                        result[0] is ProtectionTransferRights)
+                        result[_DialogResultReturnedTransferRightsIndex] is ProtectionTransferRights)
                     {
-                        transferRights = result[0] as ProtectionTransferRights;
+                        transferRights = result[_DialogResultReturnedTransferRightsIndex] as ProtectionTransferRights;
                     }
                 }
             }
@@ -132,7 +132,7 @@ namespace ATV71Protection
 
             // Final rights
             resultTransferRights.modalResult = ModalResult.mrOk;
-            ((object[])Result)[0] = resultTransferRights;
+            ((object[])Result)[_DialogResultReturnedTransferRightsIndex] = resultTransferRights;
             return true;
         }
 
@@ -140,7 +140,7 @@ namespace ATV71Protection
         {
             ProtectionTransferRights resultTransferRights = new ProtectionTransferRights();
             resultTransferRights.modalResult = ModalResult.mrCancel;
-            ((object[])Result)[0] = resultTransferRights;
+            ((object[])Result)[_DialogResultReturnedTransferRightsIndex] = resultTransferRights;
         }
 
         public override void BuildLayout(string context)
