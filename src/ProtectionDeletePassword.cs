@@ -42,7 +42,6 @@ namespace ATV71Protection
 
         protected override bool ExecuteFunction()
         {
-            bool status = true;
             this.error = 0;
             bool boFinished = false;
             object[] res = null;
@@ -92,7 +91,7 @@ namespace ATV71Protection
             }
             while (!boFinished);
             drivemgr.FinalizeProtection();
-            return status;
+            return true;
         }
         /// <summary>
         /// This function show the dialog box for provide input to Delete password.

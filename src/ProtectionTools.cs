@@ -13,10 +13,9 @@ namespace ATV71Protection
         /// <param name="eventArguments">keydown event arguments</param>
         public static bool _KeyDownIsValid(KeyEventArgs eventArguments)
         {
-            bool keyDownIsValid = ((eventArguments.KeyCode >= Keys.D0 && eventArguments.KeyCode <= Keys.D9)
+            return ((eventArguments.KeyCode >= Keys.D0 && eventArguments.KeyCode <= Keys.D9)
                             || (eventArguments.KeyCode >= Keys.NumPad0 && eventArguments.KeyCode <= Keys.NumPad9)
                             || (eventArguments.KeyCode == Keys.Back));
-            return keyDownIsValid;
         }
 
         /// <summary>
@@ -25,9 +24,8 @@ namespace ATV71Protection
         /// <param name="eventArguments">keypress event arguments</param>
         public static bool _KeyPressIsValid(KeyPressEventArgs eventArguments)
         {
-            bool keyPressIsValid = ((eventArguments.KeyChar >= (char)Keys.D0 && eventArguments.KeyChar <= (char)Keys.D9)
+            return ((eventArguments.KeyChar >= (char)Keys.D0 && eventArguments.KeyChar <= (char)Keys.D9)
                                             || eventArguments.KeyChar == (char)Keys.Back);
-            return keyPressIsValid;
         }
     }
 }
